@@ -1,0 +1,24 @@
+namespace ChengQuanClient.Models.Request
+{
+    public class CardOrderRequest
+    {
+        /// <summary>
+        /// 充值号
+        /// </summary>
+        public string UserOrderNo { get; set; }
+
+        /// <summary>
+        /// 商品编号
+        /// </summary>
+        public string GoodsNo { get; set; }
+
+        /// <summary>
+        /// 购买数量
+        /// </summary>
+        public int Count { get; set; }
+        /// <summary>
+        /// 号码
+        /// </summary>
+        public string Mobile { get; set; }
+    }
+}

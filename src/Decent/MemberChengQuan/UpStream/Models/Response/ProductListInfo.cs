@@ -1,0 +1,25 @@
+using Newtonsoft.Json;
+
+namespace Decent.MemberChengQuan.UpStream.Models.Response
+{
+    public class ProductListInfo
+    {
+        /// <summary>
+        /// 商品编号	
+        /// </summary>
+        [JsonProperty("product_id")]
+        public string ProductId { get; set; }
+
+        /// <summary>
+        /// 商品名称	
+        /// </summary>
+        [JsonProperty("product_name")]
+        public int ProductName { get; set; }
+
+        /// <summary>
+        /// 权益获取方式
+        /// </summary>
+        [JsonProperty("equity_type")]
+        public string EquityType { get; set; }
+    }
+}
