@@ -123,10 +123,6 @@ namespace Decent.MemberChengQuan.UpStream.BLL
                         {
                             item.GoodsLink = TopUtils.AesDecrypt(item.GoodsLink, Config.AesKey, Config.AesIv);
                         }
-                        if (!string.IsNullOrEmpty(item.GoodsLink))
-                        {
-                            item.GoodsPassword = TopUtils.AesDecrypt(item.GoodsLink, Config.AesKey, Config.AesIv);
-                        }
                     }
                 }
             }
@@ -164,10 +160,6 @@ namespace Decent.MemberChengQuan.UpStream.BLL
                         if (!string.IsNullOrEmpty(item.GoodsLink))
                         {
                             item.GoodsLink = TopUtils.AesDecrypt(item.GoodsLink, Config.AesKey, Config.AesIv);
-                        }
-                        if (!string.IsNullOrEmpty(item.GoodsLink))
-                        {
-                            item.GoodsPassword = TopUtils.AesDecrypt(item.GoodsLink, Config.AesKey, Config.AesIv);
                         }
                     }
                 }
