@@ -26,22 +26,15 @@ namespace Tests
 
         static string NewOrderNo() => Guid.NewGuid().ToString("N");
 
-        static decimal Balance()
-        {
-            var result = ChengQuanUserApi.GetBalance();
-            Assert.Equal(7000, result.Code);
-            return decimal.Parse(result.Data.Balance, CultureInfo.InvariantCulture);
-        }
-
         [Fact]
         public void GetBalance_goes_down_after_an_order()
         {
-            var result = ChengQuanUserApi.GetBalance();
-            Assert.Equal(7000, result.Code);
-            Assert.Equal(settings.AppId, result.Data.AppId);
-            decimal before = decimal.Parse(result.Data.Balance, CultureInfo.InvariantCulture);
+            var before = ChengQuanUserApi.GetBalance();
             ChengQuanRechargeApi.TelOrderPay(new TelPayRequest { OrderNo = NewOrderNo(), Price = 10, RechargeNumber = "13800138000" });
-            Assert.Equal(before - 10, Balance());
+            var after = ChengQuanUserApi.GetBalance();
+            Assert.Equal((7000, 7000), (before.Code, after.Code));
+            Assert.Equal(settings.AppId, after.Data.AppId);
+            Assert.Equal(decimal.Parse(before.Data.Balance, CultureInfo.InvariantCulture) - 10, decimal.Parse(after.Data.Balance, CultureInfo.InvariantCulture));
         }
 
         [Fact]
