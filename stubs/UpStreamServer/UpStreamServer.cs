@@ -194,11 +194,12 @@ namespace Stubs
         {
             string userOrderNo = p["user_order_no"];
             int count = int.Parse(p["count"], CultureInfo.InvariantCulture);
+            decimal cost = goods.Price * count;
             if (goods.SellStatus != 1)
                 return new Reply(Codes.NotOnSale, "goods is not on sale", null);
             if (count > goods.Stock)
                 return new Reply(Codes.StockTooLow, "not enough stock", null);
-            if (goods.Price * count > balance)
+            if (cost > balance)
                 return new Reply(Codes.BalanceTooLow, "balance too low", null);
             if (couponOrders.ContainsKey(userOrderNo))
                 return new Reply(Codes.OrderNoUsed, "user_order_no used before", null);
@@ -216,7 +217,7 @@ namespace Stubs
                 };
             }).ToList();
             goods.Stock -= count;
-            balance -= goods.Price * count;
+            balance -= cost;
             couponOrders[userOrderNo] = cards;
             return Ok(cards);
         }
