@@ -106,6 +106,7 @@ namespace Tests
         [Fact]
         public void TelOrderPay_tops_up_the_phone()
         {
+            ChengQuanUserApi.Config.NotifyUrl = "http://localhost/notify?shop=1&type=2";
             string orderNo = NewOrderNo();
             var result = ChengQuanRechargeApi.TelOrderPay(new TelPayRequest { OrderNo = orderNo, Price = 30, RechargeNumber = "13900139000" });
             Assert.Equal(7000, result.Code);
@@ -115,6 +116,7 @@ namespace Tests
         [Fact]
         public void RechargeOrderPay_charges_the_product()
         {
+            ChengQuanUserApi.Config.NotifyUrl = "http://localhost/notify?shop=1&type=2";
             string orderNo = NewOrderNo();
             var result = ChengQuanRechargeApi.RechargeOrderPay(new RechargePayRequest { OrderNo = orderNo, ProductId = "QB1", Amount = 20, RechargeNumber = "10001" });
             Assert.Equal(7000, result.Code);

@@ -142,7 +142,7 @@ namespace Stubs
                 {
                     string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
                     Dictionary<string, string> pairs = body.Split('&', StringSplitOptions.RemoveEmptyEntries)
-                        .Select(pair => pair.Split('=', 2)).ToDictionary(pair => pair[0], pair => pair.Length > 1 ? pair[1] : "");
+                        .Select(pair => pair.Split('=', 2)).ToDictionary(pair => WebUtility.UrlDecode(pair[0]), pair => pair.Length > 1 ? WebUtility.UrlDecode(pair[1]) : "");
                     if (!routes.TryGetValue(context.Request.Url.AbsolutePath, out var route))
                     {
                         response.StatusCode = 404;
@@ -165,7 +165,7 @@ namespace Stubs
         }
 
         /// <summary>
-        /// The pairs as received, less sign, sorted ordinally, joined with '&amp;', then "&amp;key=" and the
+        /// The decoded pairs, less sign, sorted ordinally, joined with '&amp;', then "&amp;key=" and the
         /// key, MD5, upper-cased, must equal sign; app_id must be the configured one.
         /// </summary>
         Reply Check(Dictionary<string, string> pairs)

@@ -89,7 +89,10 @@ namespace ChengQuanClient.Common
             return request.PostHtml(url, param);
         }
 
-        public static string ParmLink(SortedDictionary<string, string> dic, bool isIgnoreNull = false)
+        /// <summary>
+        /// 拼接参数；isUrlEncode为true时值经过URL编码(用于请求体，签名用未编码的值)
+        /// </summary>
+        public static string ParmLink(SortedDictionary<string, string> dic, bool isIgnoreNull = false, bool isUrlEncode = false)
         {
             StringBuilder parms = new StringBuilder();
             foreach (var kv in dic)
@@ -97,7 +100,7 @@ namespace ChengQuanClient.Common
                 if (isIgnoreNull && string.IsNullOrEmpty(kv.Value))
                     continue;
 
-                parms.Append(kv.Key + "=" + kv.Value + "&");
+                parms.Append(kv.Key + "=" + (isUrlEncode ? System.Net.WebUtility.UrlEncode(kv.Value) : kv.Value) + "&");
             }
             return parms.ToString().TrimEnd(new char[] { '&' });
         }

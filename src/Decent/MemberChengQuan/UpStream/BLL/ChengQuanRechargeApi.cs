@@ -54,7 +54,7 @@ namespace Decent.MemberChengQuan.UpStream.BLL
                 // request body.
                 paramDict.Add("sign", sign);
                 //请求参数编码
-                string paramStr = TopUtils.ParmLink(paramDict, false);
+                string paramStr = TopUtils.ParmLink(paramDict, false, true);
                 //Post请求
                 string htmlStr = TopUtils.PostHtml(Config.ServerUrl.Trim('/') + "/order/tel/pay", paramStr);
                 // A successful call replaces the default result with whatever the provider
@@ -152,7 +152,7 @@ namespace Decent.MemberChengQuan.UpStream.BLL
                 sign = TopUtils.Md5Encrypt(signSource + "&key=" + Config.Key).ToUpper();//拼接后进行md5加密并全部转化成大写
                 paramDict.Add("sign", sign);
                 //请求参数编码
-                string paramStr = TopUtils.ParmLink(paramDict);
+                string paramStr = TopUtils.ParmLink(paramDict, false, true);
                 //Post请求
                 string htmlStr = TopUtils.PostHtml(Config.ServerUrl.Trim('/') + "/order/directCharge", paramStr);
                 resultInfo = JsonConvert.DeserializeObject<ResultInfo<RechargeResponse>>(htmlStr);

@@ -14,7 +14,7 @@ namespace Decent.MemberChengQuan.UpStream.Models.Response
         /// 商品名称	
         /// </summary>
         [JsonProperty("product_name")]
-        public int ProductName { get; set; }
+        public string ProductName { get; set; }
 
         /// <summary>
         /// 权益获取方式
