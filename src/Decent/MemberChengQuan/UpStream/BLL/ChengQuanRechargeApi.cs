@@ -116,9 +116,9 @@ namespace Decent.MemberChengQuan.UpStream.BLL
         /// <summary>
         /// 直充
         /// </summary>
-        /// <param name="qqPayRequest">直充请求信息</param>
+        /// <param name="rechargePayRequest">直充请求信息</param>
         /// <returns>充值返回参数</returns>
-        public static ResultInfo<RechargeResponse> RechargeOrderPay(RechargePayRequest qqPayRequest)
+        public static ResultInfo<RechargeResponse> RechargeOrderPay(RechargePayRequest rechargePayRequest)
         {
             // Amount is formatted with ToString before it is signed. The same text is signed and
             // sent, so any formatting change affects both at once.
@@ -135,13 +135,13 @@ namespace Decent.MemberChengQuan.UpStream.BLL
                     { "app_id", Config.AppId },//应用ID
                     { "notify_url", Config.NotifyUrl },//异步通知地址
                     { "timestamp", timestamp.ToString() },//时间戳
-                    { "order_no", qqPayRequest.OrderNo},//订单编号
-                    { "product_id", qqPayRequest.ProductId },//充值的产品ID
-                    { "recharge_number", qqPayRequest.RechargeNumber },//充值的号码
-                    { "amount", qqPayRequest.Amount.ToString() },//金额
-                    { "ip", qqPayRequest.Ip},
-                    { "oil_phone_account", qqPayRequest.OilPhoneAccount},
-                    { "version", qqPayRequest.Version}
+                    { "order_no", rechargePayRequest.OrderNo},//订单编号
+                    { "product_id", rechargePayRequest.ProductId },//充值的产品ID
+                    { "recharge_number", rechargePayRequest.RechargeNumber },//充值的号码
+                    { "amount", rechargePayRequest.Amount.ToString() },//金额
+                    { "ip", rechargePayRequest.Ip},
+                    { "oil_phone_account", rechargePayRequest.OilPhoneAccount},
+                    { "version", rechargePayRequest.Version}
                 };
                 //参数排序
                 string signSource = TopUtils.ParmLink(paramDict);
