@@ -74,9 +74,9 @@ namespace Decent.MemberChengQuan.UpStream.BLL
         /// <summary>
         /// 查询订单的信息
         /// </summary>
-        /// <param name="baseRequest">订单查询参数</param>
+        /// <param name="queryRechargeOrderRequest">订单查询参数</param>
         /// <returns>订单信息</returns>
-        public static ResultInfo<RechargeResponse> GetOrder(QueryRechargeOrderRequest baseRequest)
+        public static ResultInfo<RechargeResponse> GetOrder(QueryRechargeOrderRequest queryRechargeOrderRequest)
         {
             // As in the order methods, a thrown exception leaves this default object with only
             // Message filled in.
@@ -89,9 +89,9 @@ namespace Decent.MemberChengQuan.UpStream.BLL
                 SortedDictionary<string, string> paramDict = new SortedDictionary<string, string>
                 {
                     { "app_id", Config.AppId },//应用ID
-                    { "order_no", baseRequest.OrderNo},//订单编号
+                    { "order_no", queryRechargeOrderRequest.OrderNo},//订单编号
                     { "timestamp", timestamp.ToString() },//时间戳
-                    { "version", baseRequest.Version }
+                    { "version", queryRechargeOrderRequest.Version }
                 };
                 //参数排序
                 string signSource = TopUtils.ParmLink(paramDict);
