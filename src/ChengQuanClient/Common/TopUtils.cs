@@ -55,12 +55,12 @@ namespace ChengQuanClient.Common
                 {
                     Mode = CipherMode.CBC,
                     Padding = PaddingMode.PKCS7,
-                    KeySize = 0x80,
-                    BlockSize = 0x80,
+                    KeySize = 128,
+                    BlockSize = 128,
                 };
                 byte[] encryptedData = Convert.FromBase64String(text);
                 byte[] pwdBytes = Encoding.UTF8.GetBytes(password);
-                byte[] keyBytes = new byte[0x10];
+                byte[] keyBytes = new byte[16];
                 int len = pwdBytes.Length;
                 if (len > keyBytes.Length) len = keyBytes.Length;
                 Array.Copy(pwdBytes, keyBytes, len);
